@@ -1,0 +1,56 @@
+namespace LockNote.Images
+{
+    using LockNote.Classes;
+
+    /// <summary>
+    /// Содержит ссылки для инициализации изображений из приложения.
+    /// </summary>
+    public static class Images
+    {
+        /// <summary>
+        /// Источник для создания изображения защиты.
+        /// </summary>
+        public static string LockedImageSource
+        {
+            get
+            {
+                // Under the Margenta theme the white icon set is used; every other theme gets the
+                // black set.
+                if (RunTime.Theme == VisibilityOptions.Margenta)
+                    return "/Images/White/protect.png";
+                else
+                    return "/Images/Black/protect.png";
+            }
+        }
+
+        /// <summary>
+        /// Источник для создания изображения ссылки.
+        /// </summary>
+        public static string SharedImageSource
+        {
+            // Same theme rule as LockedImageSource.
+            get
+            {
+                if (RunTime.Theme == VisibilityOptions.Margenta)
+                    return "/Images/White/share.png";
+                else
+                    return "/Images/Black/share.png";
+            }
+        }
+
+        /// <summary>
+        /// Источник для создания изображения удаления.
+        /// </summary>
+        public static string CloseImageSource
+        {
+            // Same theme rule as LockedImageSource.
+            get
+            {
+                if (RunTime.Theme == VisibilityOptions.Margenta)
+                    return "/Images/White/close.png";
+                else
+                    return "/Images/Black/close.png";
+            }
+        }
+    }
+}
