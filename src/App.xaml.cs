@@ -62,7 +62,7 @@ namespace LockNote
             var initializeRunTime = RunTime.Instance;
 
             // A black phone background means the dark theme; any other colour is treated as light.
-            RunTime.Theme = Resources["PhoneBackgroundColor"].ToString() == "#FF000000" ? PhoneThemeType.Dark : PhoneThemeType.Light;
+            RunTime.Theme = Resources["PhoneBackgroundColor"].ToString() == "#FF000000" ? PhoneThemeType.Black : PhoneThemeType.White;
 
             // Touching the database at launch creates it here, so it is ready before the first
             // page queries it.
@@ -75,7 +75,7 @@ namespace LockNote
         {
             // The user may change the phone theme while the app is in the background, so the theme
             // is read again on return.
-            RunTime.Theme = Resources["PhoneBackgroundColor"].ToString() == "#FF000000" ? PhoneThemeType.Dark : PhoneThemeType.Light;
+            RunTime.Theme = Resources["PhoneBackgroundColor"].ToString() == "#FF000000" ? PhoneThemeType.Black : PhoneThemeType.White;
         }
 
         // Code to execute when the application is deactivated (sent to background)

@@ -1,6 +1,7 @@
 namespace LockNote.Images
 {
     using LockNote.Classes;
+    using LockNote.Enums;
 
     /// <summary>
     /// Содержит ссылки для инициализации изображений из приложения.
@@ -14,9 +15,9 @@ namespace LockNote.Images
         {
             get
             {
-                // Under the Margenta theme the white icon set is used; every other theme gets the
-                // black set.
-                if (RunTime.Theme == VisibilityOptions.Margenta)
+                // The dark theme (black background) takes the white icon set; every other theme gets
+                // the black set.
+                if (RunTime.Theme == PhoneThemeType.Black)
                     return "/Images/White/protect.png";
                 else
                     return "/Images/Black/protect.png";
@@ -31,7 +32,7 @@ namespace LockNote.Images
             // Same theme rule as LockedImageSource.
             get
             {
-                if (RunTime.Theme == VisibilityOptions.Margenta)
+                if (RunTime.Theme == PhoneThemeType.Black)
                     return "/Images/White/share.png";
                 else
                     return "/Images/Black/share.png";
@@ -46,7 +47,7 @@ namespace LockNote.Images
             // Same theme rule as LockedImageSource.
             get
             {
-                if (RunTime.Theme == VisibilityOptions.Margenta)
+                if (RunTime.Theme == PhoneThemeType.Black)
                     return "/Images/White/close.png";
                 else
                     return "/Images/Black/close.png";

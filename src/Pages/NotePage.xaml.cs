@@ -174,6 +174,24 @@ namespace LockNote.Pages
             }            
         }
 
+        /// <summary>
+        /// Asks before deleting; on OK the note's tag links go first, then the note itself.
+        /// </summary>
+        private bool Delete()
+        {
+            if (MessageBox.Show("Delete this note?", "Deleting...", MessageBoxButton.OKCancel) == MessageBoxResult.Cancel)
+            {
+                return false;
+            }
+
+            // Delete NoteTags first
+            DataBase.DB.Instance.Context.NoteTags.DeleteAllOnSubmit(DataBase.DB.Instance.Context.NoteTags.Where(nt => nt.NoteID == Note.ID));
+            DataBase.DB.Instance.Context.Notes.DeleteOnSubmit(Note);
+            DataBase.DB.Instance.Context.SubmitChanges();
+
+            return true;
+        }
+
         #endregion
 
         #region Events

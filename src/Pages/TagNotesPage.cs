@@ -104,5 +104,28 @@ namespace LockNote.Pages
             // Runs after delete, after a missing tag, but not after Cancel, which returns earlier.
             NavigationService.GoBack();
         }       
+
+        /// <summary>
+        /// Lists the notes that carry the tag, newest first; locked notes only when logged in, else
+        /// the hint label is shown.
+        /// </summary>
+        private void Update()
+        {
+            var Notes = from nt in DB.Instance.Context.NoteTags
+                        where nt.TagID == NavigatedTagID
+                        orderby nt.Note.CreationDate descending
+                        select nt.Note;
+
+            if (RunTime.Instance.LoggedIn == false)
+            {
+                labelNotification.Visibility = Visibility.Visible;
+                NotesListBox.ItemsSource = Notes.Where(n => !n.Locked).Select(n => new NoteListBoxItem(n.ID, n.Content, n.ViewDate, n.ViewCount, n.Locked)).ToList();
+            }
+            else
+            {
+                labelNotification.Visibility = Visibility.Collapsed;
+                NotesListBox.ItemsSource = Notes.Select(n => new NoteListBoxItem(n.ID, n.Content, n.ViewDate, n.ViewCount, n.Locked)).ToList();
+            }
+        }
     }
 }
