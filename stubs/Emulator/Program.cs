@@ -27,7 +27,7 @@ namespace Emulator
             try
             {
                 App = new LockNote.App();
-                SetTheme("dark");
+                SetTheme(false);
                 PhoneApplicationService.Current.RaiseLaunching();
 
                 var Manifest = XDocument.Load(Path.Combine(AppContext.BaseDirectory, "Properties", "WMAppManifest.xml"));
@@ -65,9 +65,7 @@ namespace Emulator
                 }
                 catch (Exception Exception)
                 {
-                    var Result = Crash(Exception);
-                    if (Result != 0)
-                        return Result;
+                    return Crash(Exception);
                 }
                 Print();
             }
@@ -77,24 +75,21 @@ namespace Emulator
         }
 
         /// <summary>
-        /// An exception out of the app raises UnhandledException; unless handled, it is printed and ends the app.
+        /// An exception out of the app raises UnhandledException, is printed and ends the app.
         /// </summary>
         static int Crash(Exception Exception)
         {
             if (Exception is TargetInvocationException && Exception.InnerException != null)
                 Exception = Exception.InnerException;
-            if (Application.Current != null && Application.Current.RaiseUnhandledException(Exception))
-                return 0;
+            Application.Current?.RaiseUnhandledException();
 
             Console.WriteLine("exception: " + Exception);
             return 1;
         }
 
-        static void SetTheme(string Theme)
+        static void SetTheme(bool Light)
         {
-            if (Theme != "dark" && Theme != "light")
-                throw new CommandException("the theme is dark or light");
-            App.Resources["PhoneBackgroundColor"] = Theme == "dark" ? "#FF000000" : "#FFFFFFFF";
+            App.Resources["PhoneBackgroundColor"] = Light ? "#FFFFFFFF" : "#FF000000";
         }
 
         #region Commands
@@ -153,8 +148,10 @@ namespace Emulator
                     App.RootFrame.GoBack();
                     break;
                 case "theme":
+                    if (Line != "theme light" && Line != "theme dark")
+                        throw new CommandException("the theme is light or dark");
                     PhoneApplicationService.Current.RaiseDeactivated();
-                    SetTheme(Words.Length > 1 ? Words[1] : string.Empty);
+                    SetTheme(Line == "theme light");
                     PhoneApplicationService.Current.RaiseActivated();
                     App.RootFrame.Return();
                     break;

@@ -9,8 +9,6 @@ namespace Microsoft.Phone.Shell
     {
         public bool IsVisible { get; set; }
 
-        public bool IsMenuEnabled { get; set; }
-
         public List<object> Buttons { get; } = new List<object>();
 
         public List<object> MenuItems { get; } = new List<object>();
@@ -30,7 +28,6 @@ namespace Microsoft.Phone.Shell
 
     public class ApplicationBarIconButton : ApplicationBarMenuItem
     {
-        public Uri IconUri { get; set; }
     }
 
     public class PhoneApplicationService

@@ -40,27 +40,14 @@ namespace System.Windows
             }
         }
 
-        /// <summary>
-        /// Raises UnhandledException; true when a handler marked it handled.
-        /// </summary>
-        internal bool RaiseUnhandledException(Exception Exception)
+        internal void RaiseUnhandledException()
         {
-            var Args = new ApplicationUnhandledExceptionEventArgs(Exception);
-            UnhandledException?.Invoke(this, Args);
-            return Args.Handled;
+            UnhandledException?.Invoke(this, new ApplicationUnhandledExceptionEventArgs());
         }
     }
 
     public class ApplicationUnhandledExceptionEventArgs : EventArgs
     {
-        public ApplicationUnhandledExceptionEventArgs(Exception ex)
-        {
-            ExceptionObject = ex;
-        }
-
-        public Exception ExceptionObject { get; private set; }
-
-        public bool Handled { get; set; }
     }
 
     public class ResourceDictionary : Dictionary<object, object>

@@ -17,7 +17,7 @@ namespace System.Windows
 {
     internal static class XamlReader
     {
-        internal static readonly XNamespace Presentation = "http://schemas.microsoft.com/winfx/2006/xaml/presentation";
+        static readonly XNamespace Presentation = "http://schemas.microsoft.com/winfx/2006/xaml/presentation";
         internal static readonly XNamespace Xaml = "http://schemas.microsoft.com/winfx/2006/xaml";
 
         /// <summary>
