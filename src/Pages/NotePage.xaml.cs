@@ -53,7 +53,7 @@ namespace LockNote.Pages
 
         /// <summary>
         /// Saves first so the details page can read the note; if Save rejects an oversized text on
-        /// a new note, Note stays null and the navigation line throws.
+        /// a new note, Note stays null and the page stays.
         /// </summary>
         private void DetailsApplicationBarIconButtonClick(object sender, EventArgs e)
         {
@@ -61,7 +61,10 @@ namespace LockNote.Pages
             Save();
 
             // View note details
-            this.NavigationService.Navigate(new Uri("/Pages/NoteDetailsPage.xaml?NoteID=" + Note.ID.ToString(), UriKind.Relative));
+            if (Note != null)
+            {
+                this.NavigationService.Navigate(new Uri("/Pages/NoteDetailsPage.xaml?NoteID=" + Note.ID.ToString(), UriKind.Relative));
+            }
         }
 
         private void OKApplicationBarIconButtonClick(object sender, EventArgs e)
@@ -136,9 +139,6 @@ namespace LockNote.Pages
 
                 //Save
                 DataBase.DB.Instance.Context.Notes.InsertOnSubmit(Note);
-
-                // Set the new ID to the navigate parameter, as it was uninitialized "New"
-                NavigatedNoteID = Note.ID;
             }
 
             // Save
@@ -146,6 +146,9 @@ namespace LockNote.Pages
             // Save writes the content and ViewDate on every call, even when the text is unchanged.
             Note.Content = txtNote.Text;
             DataBase.DB.Instance.Context.SubmitChanges();
+
+            // Set the new ID to the navigate parameter, as it was uninitialized "New"
+            NavigatedNoteID = Note.ID;
         }
 
         private void Lock()

@@ -30,7 +30,7 @@ namespace LockNote.Tests
                 Assert.Equal(2, Rows.Count);
                 Assert.StartsWith("/Images/White/share.png | Call mum | ", Rows[0]);
                 Assert.StartsWith("/Images/White/share.png | Buy milk and | ", Rows[1]);
-                Assert.EndsWith("   (1)", Rows[1]);
+                Assert.EndsWith("   (2)", Rows[1]);
             }
             Assert.Equal(2, Phone.Rows(Output, "RecentNotesControl.NotesListBox").Count);
             Assert.Empty(Phone.Rows(Output, "PrivateNotesControl.NotesListBox"));
@@ -44,20 +44,22 @@ namespace LockNote.Tests
 
             var Output = Phone.Run("select SharedNotesControl.NotesListBox 0", "type txtNote second", "tap ok");
             Assert.Contains("txtNote: first", Output);
-            Assert.Matches(@"\| second \| .*\(2\)", Phone.Rows(Output, "SharedNotesControl.NotesListBox")[0]);
+            Assert.Matches(@"\| second \| .*\(3\)", Phone.Rows(Output, "SharedNotesControl.NotesListBox")[0]);
 
             Output = Phone.Run("select SharedNotesControl.NotesListBox 0", "type txtNote third", "tap cancel");
-            Assert.Matches(@"\| second \| .*\(3\)", Phone.Rows(Output, "SharedNotesControl.NotesListBox")[0]);
+            Assert.Matches(@"\| second \| .*\(4\)", Phone.Rows(Output, "SharedNotesControl.NotesListBox")[0]);
         }
 
         [Fact]
         public void NoteLimitIs1200Characters()
         {
             var Phone = new Phone();
-            var Output = Phone.Run("tap create note", "type txtNote " + new string('a', 1201), "tap ok",
+            var Output = Phone.Run("tap create note", "type txtNote " + new string('a', 1201), "tap details", "tap ok",
                                    "tap create note", "type txtNote " + new string('b', 1200), "tap ok");
 
-            Assert.Contains("message: Error: Can't save note, it surpassed the limit of 1200 characters.", Output);
+            Assert.Contains("> tap details\nmessage: Error: Can't save note, it surpassed the limit of 1200 characters.\n== /Pages/NotePage.xaml ==", Output);
+            Assert.Contains("> tap ok\nmessage: Error: Can't save note, it surpassed the limit of 1200 characters.\n== /MainPage.xaml ==", Output);
+            Assert.DoesNotContain("exception:", Output);
             var Rows = Phone.Rows(Output, "AllNotesControl.NotesListBox");
             Assert.Single(Rows);
             Assert.Contains("| bbbbbbbbbbbb |", Rows[0]);
@@ -104,6 +106,10 @@ namespace LockNote.Tests
             Assert.Contains("> tap delete\nmessage: Deleting...: Delete this note?\n> cancel\n== /Pages/NotePage.xaml?NoteID=1 ==", Output);
             Assert.Contains("> ok\n== /MainPage.xaml ==\nPanoramaView: LockNote\nSharedNotesControl.NotesListBox: (empty)", Output);
             Assert.Equal(new[] { "work | Notes: 0" }, Phone.Rows(Output, "TagsListBox"));
+
+            Output = Phone.Run("tap create note", "type txtNote secret", "tap lock", "tap delete", "ok");
+            Assert.Contains("> tap delete\nmessage: Deleting...: Delete this note?\n> ok\n== /MainPage.xaml ==\nPanoramaView: LockNote\n"
+                            + "SharedNotesControl.NotesListBox: (empty)\nPrivateNotesControl.NotesListBox: (empty)\nAllNotesControl.NotesListBox: (empty)\nRecentNotesControl.NotesListBox: (empty)", Output);
         }
 
         [Fact]
@@ -129,17 +135,6 @@ namespace LockNote.Tests
             var After = Phone.Run("select AllNotesControl.NotesListBox 1");
             Assert.Equal(Before.Replace("message: LockNote: Please set password to the locked notes.\n", ""), After.Substring(After.IndexOf("== ")).Split("> ")[0]);
             Assert.Contains("NoteImage: /Images/White/protect.png\nPageTitle: note\ntxtNote: kept\\nlines", After);
-        }
-
-        [Fact]
-        public void ExceptionOutOfAHandlerEndsTheApp()
-        {
-            var Phone = new Phone();
-            var Output = Phone.Run("tap create note", "type txtNote " + new string('a', 1201), "tap details", "back");
-
-            Assert.Contains("exception: System.NullReferenceException", Output);
-            Assert.DoesNotContain("> back", Output);
-            Assert.Equal(1, Phone.ExitCode);
         }
     }
 }

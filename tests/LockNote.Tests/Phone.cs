@@ -14,8 +14,6 @@ namespace LockNote.Tests
     {
         readonly string DataHome = Directory.CreateTempSubdirectory("locknote").FullName;
 
-        public int ExitCode { get; private set; }
-
         public string Run(params string[] Commands)
         {
             var Start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Emulator.dll"))
@@ -31,7 +29,6 @@ namespace LockNote.Tests
                 Emulator.StandardInput.Close();
                 var Output = Emulator.StandardOutput.ReadToEnd();
                 Emulator.WaitForExit();
-                ExitCode = Emulator.ExitCode;
                 return Output;
             }
         }
