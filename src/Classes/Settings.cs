@@ -66,9 +66,16 @@ namespace LockNote.Classes
                 if (string.IsNullOrEmpty(XmlString) == true)
                     return;
 
-                // A malformed file makes Parse throw, which escapes the constructor and the
-                // Instance getter.
-                var Doc = XDocument.Parse(XmlString);
+                // A malformed file, e.g. a save cut short, keeps the defaults.
+                XDocument Doc;
+                try
+                {
+                    Doc = XDocument.Parse(XmlString);
+                }
+                catch (XmlException)
+                {
+                    return;
+                }
                 if (Doc.Root == null)
                     return;
 
@@ -86,9 +93,12 @@ namespace LockNote.Classes
                     var PasswordTypeElement = SecurityElement.Element("PasswordType");
                     if (PasswordTypeElement != null)
                     {
-                        // Case-insensitive parse; an unknown name throws rather than falling back
-                        // to SHA256.
-                        PasswordType = (PasswordType)Enum.Parse(typeof(PasswordType), PasswordTypeElement.Value, true);
+                        // Case-insensitive parse; an unknown name is ignored and SHA256 stays.
+                        var PasswordTypeValue = PasswordType.SHA256;
+                        if (Enum.TryParse(PasswordTypeElement.Value, true, out PasswordTypeValue) == true)
+                        {
+                            PasswordType = PasswordTypeValue;
+                        }
                     }
                 }
 

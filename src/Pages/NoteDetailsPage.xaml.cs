@@ -28,8 +28,9 @@ namespace LockNote.Pages
             base.OnNavigatedTo(e);
 
             // Returning from CreateTagPage keeps the existing NavigatedNoteID and only reloads the
-            // list, so a freshly added tag shows up without re-reading the query string.
-            if (e.NavigationMode == System.Windows.Navigation.NavigationMode.Back)
+            // list, so a freshly added tag shows up without re-reading the query string; a page
+            // created again after the app was tombstoned has no ID yet and reads it.
+            if (e.NavigationMode == System.Windows.Navigation.NavigationMode.Back && NavigatedNoteID != 0)
             {
                 Update();
                 return;

@@ -52,13 +52,16 @@ namespace LockNote.Pages
         #region Menu Events
 
         /// <summary>
-        /// Saves first so the details page can read the note; if Save rejects an oversized text on
-        /// a new note, Note stays null and the page stays.
+        /// Saves first so the details page can read the note; if Save rejects an oversized text,
+        /// the page stays with the typed text.
         /// </summary>
         private void DetailsApplicationBarIconButtonClick(object sender, EventArgs e)
         {
-            // Save
-            Save();
+            // Save, and stay on the page if it fails
+            if (Save() == false)
+            {
+                return;
+            }
 
             // View note details
             if (Note != null)
@@ -69,8 +72,11 @@ namespace LockNote.Pages
 
         private void OKApplicationBarIconButtonClick(object sender, EventArgs e)
         {
-            // Save
-            Save();
+            // Save, and stay on the page if it fails
+            if (Save() == false)
+            {
+                return;
+            }
 
             // Update Page View Count
             if (NavigatedNoteID != 0)
@@ -116,16 +122,15 @@ namespace LockNote.Pages
         #region Methods
 
         /// <summary>
-        /// Aborts without touching the database when the text is too long, so callers cannot tell
-        /// success from failure.
+        /// Aborts without touching the database when the text is too long and returns false.
         /// </summary>
-        private void Save()
+        private bool Save()
         {
             // Size limit check
             if (Classes.RunTime.NoteSizeLimit < txtNote.Text.Length)
             {
                 MessageBox.Show(String.Format("Can't save note, it surpassed the limit of {0} characters.", Classes.RunTime.NoteSizeLimit), "Error", MessageBoxButton.OK);
-                return;
+                return false;
             }
 
             // Create if needed
@@ -149,6 +154,8 @@ namespace LockNote.Pages
 
             // Set the new ID to the navigate parameter, as it was uninitialized "New"
             NavigatedNoteID = Note.ID;
+
+            return true;
         }
 
         private void Lock()

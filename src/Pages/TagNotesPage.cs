@@ -30,8 +30,9 @@ namespace LockNote.Pages
         {
             base.OnNavigatedTo(e);
 
-            // Update only if Page is open first or Tag has changed
-            if (e.NavigationMode != System.Windows.Navigation.NavigationMode.Back)
+            // Update only if Page is open first, Tag has changed or the page was created again
+            // after the app was tombstoned, which comes back without a Tag ID
+            if (e.NavigationMode != System.Windows.Navigation.NavigationMode.Back || NavigatedTagID == 0)
             {
                 NavigatedTagID = 0;
                 var TagIDString = string.Empty;

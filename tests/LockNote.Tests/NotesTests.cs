@@ -51,14 +51,19 @@ namespace LockNote.Tests
         }
 
         [Fact]
-        public void NoteLimitIs1200Characters()
+        public void NoteLimitIs1200CharactersAndAnOversizedTextStaysOnThePage()
         {
             var Phone = new Phone();
-            var Output = Phone.Run("tap create note", "type txtNote " + new string('a', 1201), "tap details", "tap ok",
-                                   "tap create note", "type txtNote " + new string('b', 1200), "tap ok");
+            var Output = Phone.Run("tap create note", "type txtNote " + new string('a', 1201), "tap details", "tap ok", "tap cancel",
+                                   "tap create note", "type txtNote " + new string('b', 1200), "tap ok",
+                                   "select AllNotesControl.NotesListBox 0", "type txtNote " + new string('c', 1201), "tap details", "tap ok", "tap cancel");
 
-            Assert.Contains("> tap details\nmessage: Error: Can't save note, it surpassed the limit of 1200 characters.\n== /Pages/NotePage.xaml ==", Output);
-            Assert.Contains("> tap ok\nmessage: Error: Can't save note, it surpassed the limit of 1200 characters.\n== /MainPage.xaml ==", Output);
+            var Error = "message: Error: Can't save note, it surpassed the limit of 1200 characters.\n== /Pages/NotePage.xaml";
+            var Page = " ==\nApplicationTitle: LOCKNOTE\nNoteImage: /Images/White/share.png\nPageTitle: note\ntxtNote: ";
+            Assert.Contains("> tap details\n" + Error + Page + new string('a', 1201), Output);
+            Assert.Contains("> tap ok\n" + Error + Page + new string('a', 1201), Output);
+            Assert.Contains("> tap details\n" + Error + "?NoteID=1" + Page + new string('c', 1201), Output);
+            Assert.Contains("> tap ok\n" + Error + "?NoteID=1" + Page + new string('c', 1201), Output);
             Assert.DoesNotContain("exception:", Output);
             var Rows = Phone.Rows(Output, "AllNotesControl.NotesListBox");
             Assert.Single(Rows);

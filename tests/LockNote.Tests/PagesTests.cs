@@ -53,12 +53,18 @@ namespace LockNote.Tests
         }
 
         [Fact]
-        public void SettingsFileWithABadCountKeepsTheDefault()
+        public void SettingsFileWithBadValuesKeepsTheDefaults()
         {
             var Phone = new Phone();
             Phone.Run("tap settings", "slide sliderRecentNotesCount 3", "tap ok", "back");
-            File.WriteAllText(Phone.SettingsFile, File.ReadAllText(Phone.SettingsFile).Replace("<RecentNotesCount>3<", "<RecentNotesCount>three<"));
+            var Xml = File.ReadAllText(Phone.SettingsFile);
+            File.WriteAllText(Phone.SettingsFile, Xml.Replace("<RecentNotesCount>3<", "<RecentNotesCount>three<"));
+            Assert.Contains("labelRecentNotesCountValue: 10\n", Phone.Run("tap settings"));
 
+            // An unknown password type keeps the other settings; a save cut short keeps every default
+            File.WriteAllText(Phone.SettingsFile, Xml.Replace(">SHA256<", ">MD5<"));
+            Assert.Contains("labelRecentNotesCountValue: 3\n", Phone.Run("tap settings"));
+            File.WriteAllText(Phone.SettingsFile, Xml.Substring(0, Xml.Length / 2));
             Assert.Contains("labelRecentNotesCountValue: 10\n", Phone.Run("tap settings"));
         }
 
