@@ -52,7 +52,7 @@ namespace LockNote.Controls
             }
         }
 
-        private void SharedNotesControlLoaded(object sender, RoutedEventArgs e)
+        private void PrivateNotesControlLoaded(object sender, RoutedEventArgs e)
         {
             // Skips the database query in the designer, where the isolated store database cannot
             // be opened.
