@@ -43,13 +43,9 @@ namespace LockNote.Pages {
         
         internal Microsoft.Phone.Shell.ApplicationBarIconButton CancelApplicationBarIconButton;
         
-        /// <summary>
-        /// Despite the IconButton suffix, the details and delete entries are menu items, not icon
-        /// buttons.
-        /// </summary>
-        internal Microsoft.Phone.Shell.ApplicationBarMenuItem DetailsApplicationBarIconButton;
+        internal Microsoft.Phone.Shell.ApplicationBarMenuItem DetailsApplicationBarMenuItem;
         
-        internal Microsoft.Phone.Shell.ApplicationBarMenuItem DeleteApplicationBarIconButton;
+        internal Microsoft.Phone.Shell.ApplicationBarMenuItem DeleteApplicationBarMenuItem;
     }
 }
 

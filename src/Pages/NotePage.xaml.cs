@@ -55,7 +55,7 @@ namespace LockNote.Pages
         /// Saves first so the details page can read the note; if Save rejects an oversized text,
         /// the page stays with the typed text.
         /// </summary>
-        private void DetailsApplicationBarIconButtonClick(object sender, EventArgs e)
+        private void DetailsApplicationBarMenuItemClick(object sender, EventArgs e)
         {
             // Save, and stay on the page if it fails
             if (Save() == false)
@@ -170,7 +170,7 @@ namespace LockNote.Pages
             }
         }
 
-        private void DeleteApplicationBarIconButtonClick(object sender, EventArgs e)
+        private void DeleteApplicationBarMenuItemClick(object sender, EventArgs e)
         {
             // A new note never saved has nothing to delete.
             if (NavigatedNoteID == 0)
