@@ -49,7 +49,7 @@ namespace LockNote.Classes.Security
         }
 
         // Verify a hash against a string.
-        protected bool Verify5Hash(SHA256Managed shaHash, string input, string hash)
+        protected bool VerifyHash(SHA256Managed shaHash, string input, string hash)
         {
             // Hash the input.
             string hashOfInput = GetHash(shaHash, input);
