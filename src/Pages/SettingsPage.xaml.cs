@@ -52,7 +52,7 @@ namespace LockNote.Pages
 
         private void SettingsPageLoaded(object sender, RoutedEventArgs e)
         {
-            sliderRecentNotesCount.Value = (double)Classes.Settings.Instance.RecentNotesCount;
+            sliderRecentNotesCount.Value = Classes.Settings.Instance.RecentNotesCount;
             // Set explicitly because setting Value to its current value raises no ValueChanged.
             labelRecentNotesCountValue.Text = Classes.Settings.Instance.RecentNotesCount.ToString();
         }
